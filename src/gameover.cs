@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class gameover : MonoBehaviour
+{
+	public bool end;
+
+	public virtual void Start()
+	{
+		int num = (spiel.score = 0);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
