@@ -182,6 +182,9 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 			spiel.gameover = false;
 		} else {
 			spiel.gameover = true;
+			if (spiel.score > UnityEngine.PlayerPrefs.GetInt("highscore")) {
+				UnityEngine.PlayerPrefs.SetInt("highscore", spiel.score);
+			}
 		}
 		float reifenspeedvl = 500 + this.speedy * 1000;
 		this.reifenvl.transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * reifenspeedvl);
