@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Scripts() => Live().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 
+		static void Broadcast(string message) => Scripts().Where(b => b.started).ToList().ForEach(b => Send(b, message));
+
 		public static void Run(int frames)
 		{
 			for (int i = 0; i < frames; i++) {
@@ -43,7 +45,7 @@ namespace UnityEngine
 				script.started = true;
 				Send(script, "Start");
 			}
-			Scripts().Where(b => b.started).ToList().ForEach(b => Send(b, "FixedUpdate"));
+			Broadcast("FixedUpdate");
 			Contacts();
 			foreach (var call in calls.ToList()) {
 				if (!call.owner) {
@@ -61,10 +63,10 @@ namespace UnityEngine
 					}
 				}
 			}
-			Scripts().Where(b => b.started).ToList().ForEach(b => Send(b, "Update"));
-			Scripts().Where(b => b.started).ToList().ForEach(b => Send(b, "LateUpdate"));
+			Broadcast("Update");
+			Broadcast("LateUpdate");
 			GUI.labels.Clear();
-			Scripts().Where(b => b.started).ToList().ForEach(b => Send(b, "OnGUI"));
+			Broadcast("OnGUI");
 			frame++;
 			now = frame * 0.02;
 			Time.time = (float) now;

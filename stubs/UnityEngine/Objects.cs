@@ -20,9 +20,10 @@ namespace UnityEngine
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => base.GetHashCode();
 
-		public static void Destroy(Object obj, float t = 0) => Engine.Destroy(((obj as Component)?.gameObject ?? (GameObject) obj), t);
+		// src/ destroys and keeps whole GameObjects only.
+		public static void Destroy(Object obj, float t = 0) => Engine.Destroy((GameObject) obj, t);
 
-		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject) target).transform.root.gameObject.kept = true;
+		public static void DontDestroyOnLoad(Object target) => ((GameObject) target).transform.root.gameObject.kept = true;
 
 		public static T[] FindObjectsOfType<T>() => Engine.Live().SelectMany(g => g.components).OfType<T>().ToArray();
 

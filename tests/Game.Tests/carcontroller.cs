@@ -66,10 +66,7 @@ public class carcontroller : spieltest
 	{
 		szene.rennen(true);
 		Engine.Run(5);
-		float z = spieler.position.z + 3;
-		setz(verkehr(1), z);
-		Engine.Run(1);
-		Assert.True(GameObject.Find("car(Clone)"));
-		Assert.True(verkehr(1).position.z > z + 499);
+		auffahren();
+		wrack();
 	}
 }

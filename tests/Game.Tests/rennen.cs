@@ -100,11 +100,8 @@ public class rennen : spieltest
 	{
 		szene.rennen(false);
 		Engine.Run(60);
-		float z = spieler.position.z + 3;
-		setz(verkehr(1), z);
-		Engine.Run(1);
-		Assert.True(GameObject.Find("car(Clone)"));
-		Assert.True(verkehr(1).position.z > z + 499);
+		auffahren();
+		wrack();
 		nah(0.8f, health);
 		Assert.True(finde<AudioSource>("crashsound").isPlaying);
 	}
@@ -114,14 +111,11 @@ public class rennen : spieltest
 	{
 		szene.rennen(false);
 		Engine.Run(60);
-		setz(verkehr(1), spieler.position.z + 3);
-		Engine.Run(1);
-		setz(verkehr(4), spieler.position.z + 3);
-		Engine.Run(1);
+		auffahren(1);
+		auffahren(4);
 		nah(0.8f, health);
 		Engine.Run(50);
-		setz(verkehr(1), spieler.position.z + 3);
-		Engine.Run(1);
+		auffahren(1);
 		nah(0.6f, health);
 	}
 
@@ -131,8 +125,7 @@ public class rennen : spieltest
 		szene.rennen(false);
 		Engine.Run(60);
 		Time.timeScale = 0;
-		setz(verkehr(1), spieler.position.z + 3);
-		Engine.Run(1);
+		auffahren();
 		Assert.False(GameObject.Find("car(Clone)"));
 		Assert.Equal(1, health);
 	}
@@ -144,8 +137,8 @@ public class rennen : spieltest
 		fahren(50);
 		knopf.GasUp();
 		spiel.score = 123;
-		setz(verkehr(1), spieler.position.z + 3);
-		Engine.Run(30);
+		auffahren();
+		Engine.Run(29);
 		Assert.Equal(40, kmh);
 		Assert.Equal(0, health);
 		Assert.True(spiel.gameover);

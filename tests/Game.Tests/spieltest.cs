@@ -35,6 +35,20 @@ public abstract class spieltest
 		t.position = p;
 	}
 
+	// Puts traffic car n just ahead of the player, touching it, and runs a frame.
+	protected static void auffahren(int n = 1)
+	{
+		setz(verkehr(n), spieler.position.z + 3);
+		Engine.Run(1);
+	}
+
+	// The crashed traffic car left a wreck one ahead of where it was and went 500 ahead.
+	protected static void wrack()
+	{
+		Transform wrack = GameObject.Find("car(Clone)").transform;
+		Assert.InRange(verkehr(1).position.z - wrack.position.z, 498.9f, 499.1f);
+	}
+
 	// Holds gas until the speed text reads at least kmh, within a limit of frames.
 	protected static void fahren(float bis)
 	{
