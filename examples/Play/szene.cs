@@ -54,9 +54,11 @@ public static class szene
 		var satz = neu("reifen", reifenmanager);
 		satz.AddComponent<reifen>();
 		var rad = new Dictionary<string, GameObject>();
+		var spur = new Dictionary<string, GameObject>();
 		foreach (string seite in new[] { "vl", "vr", "hl", "hr" }) {
 			rad[seite] = neu("reifen" + seite, satz, seite[1] == 'l' ? -1 : 1, -0.2f, seite[0] == 'v' ? 1.3f : -1.3f);
-			neu("skid" + seite, rad[seite]).AddComponent<TrailRenderer>();
+			spur[seite] = neu("skid" + seite, rad[seite]);
+			spur[seite].AddComponent<TrailRenderer>();
 		}
 
 		var manager = neu("carsmanager");
@@ -137,10 +139,8 @@ public static class szene
 			["anzeigespeed"] = anzeige, ["steerHelper"] = helper.transform, ["SteerHelper"] = helper.transform,
 			["rauch"] = neu("rauch", null, 0, -50), ["explosion1"] = neu("explosion", null, 0, -50), ["crashsound"] = crash,
 			["reifenvl"] = rad["vl"].transform, ["reifenvr"] = rad["vr"].transform, ["reifenhl"] = rad["hl"].transform, ["reifenhr"] = rad["hr"].transform,
-			["skidvl"] = rad["vl"].transform.GetChild(0).gameObject, ["FrontLeftSkid"] = rad["vl"].transform.GetChild(0).gameObject,
-			["skidhl"] = rad["hl"].transform.GetChild(0).gameObject, ["RearLeftSkid"] = rad["hl"].transform.GetChild(0).gameObject,
-			["skidvr"] = rad["vr"].transform.GetChild(0).gameObject, ["FrontRightSkid"] = rad["vr"].transform.GetChild(0).gameObject,
-			["skidhr"] = rad["hr"].transform.GetChild(0).gameObject,
+			["skidvl"] = spur["vl"], ["skidhl"] = spur["hl"], ["skidvr"] = spur["vr"], ["skidhr"] = spur["hr"],
+			["FrontLeftSkid"] = spur["vl"], ["RearLeftSkid"] = spur["hl"], ["FrontRightSkid"] = spur["vr"],
 			["FLOATPROB"] = new[] { manager.transform, reifenmanager.transform, verkehr.transform, strasse.transform, raster.transform },
 		};
 		foreach (var auto in autos) {
