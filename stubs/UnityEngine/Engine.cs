@@ -74,12 +74,14 @@ namespace UnityEngine
 				doomed.Remove(d);
 				Kill(d.target);
 			}
+			objects.RemoveAll(g => g.destroyed);
 		}
 
 		// Loading a scene: every root that DontDestroyOnLoad did not mark goes at once.
 		public static void Clear()
 		{
 			objects.Where(g => g.transform.parent is null && !g.kept).ToList().ForEach(Kill);
+			objects.RemoveAll(g => g.destroyed);
 			touching.Clear();
 		}
 
@@ -100,7 +102,6 @@ namespace UnityEngine
 				}
 			}
 			Mark(target.transform);
-			objects.RemoveAll(g => g.destroyed);
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string method, float delay, float rate) =>
