@@ -16,8 +16,8 @@ public void Update () {
 if (!car) {
  return;}
 transform.position = car.transform.position;
-Quaternion rotation = transform.rotation;
-rotation.y = car.transform.rotation.y;
-transform.rotation = rotation;
+Vector3 rotation = transform.eulerAngles;
+rotation.y = car.transform.eulerAngles.y;
+transform.eulerAngles = rotation;
 }
 }

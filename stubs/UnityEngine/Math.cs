@@ -95,6 +95,16 @@ namespace UnityEngine
 
 		public static Quaternion Euler(Vector3 degrees) => EulerAngles(degrees * (float) (Math.PI / 180));
 
+		// The inverse of Euler, each angle in degrees from 0 to 360.
+		public Vector3 eulerAngles {
+			get {
+				double Grad(double radians) => (radians * 180 / Math.PI + 360) % 360;
+				return new Vector3((float) Grad(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+					(float) Grad(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+					(float) Grad(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+			}
+		}
+
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);

@@ -184,6 +184,7 @@ namespace UnityEngine
 			set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
 
+		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 up => rotation * Vector3.up;
 
 		public void SetParent(Transform newParent) => SetParent(newParent, true);

@@ -21,7 +21,12 @@ public class welt : spieltest
 		Engine.Run(100);
 		Assert.Equal(abstand, kamera.position.z - spieler.position.z, 3);
 		Assert.Equal(0, kamera.position.x);
-		Assert.Equal(spieler.position, GameObject.Find("reifenmanager/reifen").transform.position);
+		var reifen = GameObject.Find("reifenmanager/reifen").transform;
+		Assert.Equal(spieler.position, reifen.position);
+		Quaternion gerade = Quaternion.Euler(new Vector3(0, spieler.eulerAngles.y, 0));
+		Assert.NotEqual(0, gerade.y);
+		Assert.Equal(gerade.y, reifen.rotation.y, 6);
+		Assert.Equal(gerade.w, reifen.rotation.w, 6);
 	}
 
 	[Fact]
