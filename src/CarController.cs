@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class CarController : MonoBehaviour
@@ -197,7 +195,7 @@ public class CarController : MonoBehaviour
         reifenhr.transform.Rotate(Vector3.right * Time.deltaTime * drehungrad);
         // Rebuilt every frame as 0.8, 0.3, 0.2, 0.1, 0.08, 0.058, so inspector values never take
         // effect.
-        gearacceleration = (float[])new UnityScript.Lang.Array(6).ToBuiltin(typeof(float));
+        gearacceleration = new float[6];
         gearacceleration[0] = 0.8f - 0;
         gearacceleration[1] = 0.8f - 0.5f;
         gearacceleration[2] = gearacceleration[1] - 0.1f;
@@ -219,7 +217,7 @@ public class CarController : MonoBehaviour
         // With HIGHSPEED 1.1, this is 0.374 / 2 = 0.187, which the clamp raises to 0.3. This is
         // the idle floor for addgas.
         MINSPEED = Mathf.Clamp(gearRatio[0] / 2, 0.3f, 0.4f);
-        anzeigespeed.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Speed : ", speedy), "\n FPS "), CalculateFps()), "\n audio vol "), GetComponent<AudioSource>().volume), "\n gang "), gang), "\n addgas "), addgas), "\n gearratio aktueller gang "), gearRatio[gang]), "\n audio pitch "), GetComponent<AudioSource>().pitch);
+        anzeigespeed.text = " Speed : " + speedy + "\n FPS " + CalculateFps() + "\n audio vol " + GetComponent<AudioSource>().volume + "\n gang " + gang + "\n addgas " + addgas + "\n gearratio aktueller gang " + gearRatio[gang] + "\n audio pitch " + GetComponent<AudioSource>().pitch;
     }
 
     public virtual float CalculateFps()
@@ -433,7 +431,7 @@ public class CarController : MonoBehaviour
         gang = 0;
         // gang becomes the first gear whose ratio is above speedy. For example, with HIGHSPEED 1.1
         // and speedy 0.66, gang is 2 (threshold 0.748).
-        for (; gang < UnityScript.Lang.Extensions.get_length(gearRatio); gang = gang + 1)
+        for (; gang < gearRatio.Length; gang++)
             if (!(gearRatio[gang] <= speedy))
             {
                 break;
@@ -465,7 +463,7 @@ public class CarController : MonoBehaviour
         }
         else
         {
-            GetComponent<AudioSource>().pitch = 0.65f * pitchps + UnityScript.Lang.UnityBuiltins.parseFloat(gang + 1) * PITCHFAKTOR;
+            GetComponent<AudioSource>().pitch = 0.65f * pitchps + (gang + 1) * PITCHFAKTOR;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,7 +37,7 @@ public class carpreisschild : MonoBehaviour
 		}
 		if (carpreis != null)
 		{
-			carpreis.text = RuntimeServices.op_Addition("Price: ", unlockcoin.car[spiel.car - 1].kosten);
+			carpreis.text = "Price: " + unlockcoin.car[spiel.car - 1].kosten;
 		}
 	}
 

@@ -167,7 +167,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		if (this.addgas > 1) {
 		// The integer division gives a multiplier of 1 for gears 0 to 2 and 2 for gears 3 to 5.
 		// For example, addgas 1.05 in gear 4 adds 2 points.
-		spiel.score += UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Mathf.RoundToInt(this.addgas * (1 + this.gang / 3)));
+		spiel.score += UnityEngine.Mathf.RoundToInt(this.addgas * (1 + this.gang / 3));
 	}
 	}
 	public virtual void OnGUI() {
@@ -193,7 +193,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		this.reifenhr.transform.Rotate(UnityEngine.Vector3.right * UnityEngine.Time.deltaTime * reifenspeedvl);
 		// gearacceleration is rebuilt every frame. gearRatio must already hold at least 6 entries
 		// from the inspector.
-		this.gearacceleration = (float[]) new UnityScript.Lang.Array(6).ToBuiltin(typeof(float));
+		this.gearacceleration = new float[6];
 		this.gearacceleration[0] = 0.8f;
 		this.gearacceleration[1] = 0.3f;
 		this.gearacceleration[2] = 0.2f;
@@ -449,7 +449,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		}
 		this.gang = 0;
 		// gang becomes the first gear whose ratio exceeds speedy.
-		for (; this.gang < UnityScript.Lang.Extensions.get_length(this.gearRatio); this.gang++) {
+		for (; this.gang < this.gearRatio.Length; this.gang++) {
 			if (this.gearRatio[this.gang] > this.speedy) {
 				break;
 			}
@@ -475,7 +475,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 			return;
 		}
 		// In the example above, pitch is 0.65 × 0.5 + 2 × 0.3 = 0.925.
-		this.GetComponent<UnityEngine.AudioSource>().pitch = 0.65f * geschw + UnityScript.Lang.UnityBuiltins.parseFloat(this.gang + 1) * this.PITCHFAKTOR;
+		this.GetComponent<UnityEngine.AudioSource>().pitch = 0.65f * geschw + (this.gang + 1) * this.PITCHFAKTOR;
 	}
 	public virtual void Main()
     {
