@@ -132,42 +132,38 @@ public class CarController : MonoBehaviour
         if (hit.collider.gameObject.name == "car")
         {
             print(hit.collider.gameObject.name);
-            Transform carte = null;
+            Transform clone = null;
             if (hit.collider.gameObject.transform.parent.Find("car") == null)
                 return;
-            float bx = hit.collider.gameObject.transform.parent.Find("car").transform.position.x;
-            float by = hit.collider.gameObject.transform.parent.Find("car").transform.position.y;
-            Vector3 posxb = new Vector3(bx, by, hit.collider.gameObject.transform.parent.Find("car").transform.position.z + 1);
+            Vector3 clonepos = new Vector3(hit.collider.gameObject.transform.parent.Find("car").transform.position.x, hit.collider.gameObject.transform.parent.Find("car").transform.position.y, hit.collider.gameObject.transform.parent.Find("car").transform.position.z + 1);
             // Unity names this copy "car(Clone)", which is the name the second branch below
             // matches.
-            carte = (Transform)UnityEngine.Object.Instantiate(hit.collider.gameObject.transform.parent.Find("car"), posxb, hit.collider.gameObject.transform.rotation);
+            clone = UnityEngine.Object.Instantiate(hit.collider.gameObject.transform.parent.Find("car"), clonepos, hit.collider.gameObject.transform.rotation);
             // The traffic car is sent 500 ahead instead of being removed. The hit is replaced by a
             // wreck copy placed 1 unit further on.
-            float szc = hit.collider.gameObject.transform.parent.position.z + 500;
-            Vector3 fsa = hit.collider.gameObject.transform.parent.position;
-            float bv;
-            fsa.z = bv = szc;
-            Vector3 bw;
-            hit.collider.gameObject.transform.parent.position = bw = fsa;
-            carte.GetComponent<Collider>().enabled = true;
-            carte.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+            float movedParentZ = hit.collider.gameObject.transform.parent.position.z + 500;
+            Vector3 movedParentPos = hit.collider.gameObject.transform.parent.position;
+            movedParentPos.z = movedParentZ;
+            hit.collider.gameObject.transform.parent.position = movedParentPos;
+            clone.GetComponent<Collider>().enabled = true;
+            clone.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
             // The wreck can only slide sideways on x. It is destroyed after 15 s.
-            carte.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezePositionY;
-            UnityEngine.Object.Destroy(carte.gameObject, 15);
+            clone.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezePositionY;
+            UnityEngine.Object.Destroy(clone.gameObject, 15);
             carcollision = true;
             // A crash resets cruising speed to 0.4, regardless of the current speed.
             addgas = 0.4f;
             crashsound.GetComponent<AudioSource>().Play();
             int i = 0;
-            ContactPoint[] tempArray1 = hit.contacts;
-            for (int len = tempArray1.Length; i < len; i++)
+            ContactPoint[] contacts = hit.contacts;
+            for (int len = contacts.Length; i < len; i++)
                 if (!(speedy <= HIGHSPEED * 0.4f))
                 {
-                    GameObject rauchobjekt = (GameObject)UnityEngine.Object.Instantiate(explosion1, tempArray1[i].point, Quaternion.identity);
+                    GameObject rauchobjekt = UnityEngine.Object.Instantiate(explosion1, contacts[i].point, Quaternion.identity);
                     UnityEngine.Object.Destroy(rauchobjekt, 3);
                 }
                 else
-                    UnityEngine.Object.Instantiate(rauch, tempArray1[i].point, Quaternion.identity);
+                    UnityEngine.Object.Instantiate(rauch, contacts[i].point, Quaternion.identity);
         }
         if (hit.collider.gameObject.name == "car(Clone)")
         {
@@ -196,7 +192,7 @@ public class CarController : MonoBehaviour
         // Rebuilt every frame as 0.8, 0.3, 0.2, 0.1, 0.08, 0.058, so inspector values never take
         // effect.
         gearacceleration = new float[6];
-        gearacceleration[0] = 0.8f - 0;
+        gearacceleration[0] = 0.8f;
         gearacceleration[1] = 0.8f - 0.5f;
         gearacceleration[2] = gearacceleration[1] - 0.1f;
         gearacceleration[3] = gearacceleration[2] - 0.1f;
@@ -212,8 +208,8 @@ public class CarController : MonoBehaviour
         // the array for any speedy below 5.
         gearRatio[5] = 5;
         // Input is sampled per frame here and consumed in FixedUpdate.
-        ldown = (int)spiel.ldown;
-        rdown = (int)spiel.rdown;
+        ldown = spiel.ldown;
+        rdown = spiel.rdown;
         // With HIGHSPEED 1.1, this is 0.374 / 2 = 0.187, which the clamp raises to 0.3. This is
         // the idle floor for addgas.
         MINSPEED = Mathf.Clamp(gearRatio[0] / 2, 0.3f, 0.4f);
@@ -237,26 +233,23 @@ public class CarController : MonoBehaviour
 
     public virtual void floatingproblemz()
     {
-        float z = Vector3.Distance(transform.position, Vector3.zero);
+        float distance = Vector3.Distance(transform.position, Vector3.zero);
         // This uses the full distance from the origin, not only z. Every FLOATPROB transform is
         // pulled back 9200 on z together, so their relative positions are kept.
-        if (!(z <= 9200))
+        if (!(distance <= 9200))
         {
-            float geschwindigkeit = speedy;
             int i = 0;
-            Transform[] tempArray1 = FLOATPROB;
-            for (int len = tempArray1.Length; i < len; i++)
+            Transform[] floatTargets = FLOATPROB;
+            for (int len = floatTargets.Length; i < len; i++)
             {
                 // Trails are cleared before and after the jump so they do not draw a streak across
                 // it. The coroutine then blocks new skids for 0.5 s.
                 stopskid();
                 StartCoroutine_Auto(extraskidfloatingprobstop());
-                float dtj = tempArray1[i].transform.position.z - 9200;
-                Vector3 dtk = tempArray1[i].transform.position;
-                float br;
-                dtk.z = br = dtj;
-                Vector3 bs;
-                tempArray1[i].transform.position = bs = dtk;
+                float shiftedZ = floatTargets[i].transform.position.z - 9200;
+                Vector3 shiftedPos = floatTargets[i].transform.position;
+                shiftedPos.z = shiftedZ;
+                floatTargets[i].transform.position = shiftedPos;
                 stopskid();
             }
         }
@@ -314,40 +307,32 @@ public class CarController : MonoBehaviour
         if (rdown == 1)
             if (!(transform.position.x <= rclamp))
                 bewegen(-1);
-        Vector3 posxcr = transform.position;
-        Vector3 posvmo = new Vector3(posxcr.x, 0, 0);
-        Vector3 llpx = new Vector3(lastPosition.x, 0, 0);
+        Vector3 xposyzpos = new Vector3(transform.position.x, 0, 0);
+        Vector3 lastPosyzpos = new Vector3(lastPosition.x, 0, 0);
         // This is sideways movement only. It drives tilt and skids.
-        this.speed = (posvmo - llpx).magnitude;
-        float posgselb = 0;
-        float posgselbd = 0;
-        Vector3 posvmnc = transform.position;
-        Vector3 posvmot = new Vector3(posgselb, posgselbd, posvmnc.z);
-        Vector3 llp = new Vector3(0, 0, lastPosition.z);
+        this.speed = (xposyzpos - lastPosyzpos).magnitude;
+        Vector3 carcurrentpos = new Vector3(0, 0, transform.position.z);
+        Vector3 lastcarcurrentpos = new Vector3(0, 0, lastPosition.z);
         // Forward travel per step, scaled by 0.02 divided by the step time. With the default 0.02
         // s fixed step, speedy equals the z advance of the previous step, which is roughly the
         // previous addgas.
-        float speedcult = (posvmot.z - llp.z) / Time.deltaTime * 0.02f;
+        float Letztenframeanderi = (carcurrentpos.z - lastcarcurrentpos.z) / Time.deltaTime * 0.02f;
         // Only a forward step updates speedy. A backward step, such as a shift back by 9200, or
         // standing still leaves the previous value.
-        if (!(speedcult <= 0))
-            this.speedy = speedcult;
+        if (!(Letztenframeanderi <= 0))
+            this.speedy = Letztenframeanderi;
         lastPosition = transform.position;
-        float gsbweier = transform.position.z + addgas;
-        Vector3 bs = transform.position;
-        float cb;
-        bs.z = cb = gsbweier;
-        Vector3 cc;
-        transform.position = cc = bs;
+        float drivenZ = transform.position.z + addgas;
+        Vector3 drivenPos = transform.position;
+        drivenPos.z = drivenZ;
+        transform.position = drivenPos;
         // The car eases toward the helper. At a 0.02 s step this covers 18% of the remaining gap.
-        float x = Mathf.Lerp(transform.position.x, SteerHelper.transform.position.x, Time.deltaTime * steer_smooth_factor);
-        Vector3 posxcv = transform.position;
-        float cf;
-        posxcv.x = cf = x;
-        Vector3 cg;
-        transform.position = cg = posxcv;
-        float gaz = 0;
-        float gas = 0;
+        float steeredX = Mathf.Lerp(transform.position.x, SteerHelper.transform.position.x, Time.deltaTime * steer_smooth_factor);
+        Vector3 steeredPos = transform.position;
+        steeredPos.x = steeredX;
+        transform.position = steeredPos;
+        float carrotiongotox = 0;
+        float acceleration = 0;
         if (spiel.gasdown == 1)
         {
             // Throttle is ignored until engine volume is back above 0.99. Each upshift drops
@@ -357,19 +342,18 @@ public class CarController : MonoBehaviour
             {
                 if (!(STOP_SPEED_DROSSEL <= speedy))
                 {
-                    gaz = gasbremscarrotation * -1;
+                    carrotiongotox = gasbremscarrotation * -1;
                     if (!(addgas >= HIGHSPEED))
-                        gas = BESCHLEUNIGUNG;
-                    float gearacc = default(float);
-                    gearacc = gearacceleration[gang];
-                    addgas = addgas + gas * gearacc;
+                        acceleration = BESCHLEUNIGUNG;
+                    float gearFactor = gearacceleration[gang];
+                    addgas = addgas + acceleration * gearFactor;
                 }
             }
         }
         if (spiel.brdown == 1)
             if (!(addgas <= MINSPEED))
             {
-                gaz = gasbremscarrotation;
+                carrotiongotox = gasbremscarrotation;
                 addgas = addgas - BREMSE;
                 if (!(speedy <= HIGHSPEED * 0.4f))
                 {
@@ -391,7 +375,7 @@ public class CarController : MonoBehaviour
         if (spiel.brdown == 0)
             if (spiel.gasdown == 0)
             {
-                gaz = 0;
+                carrotiongotox = 0;
                 if (!(addgas <= MINSPEED))
                     addgas = addgas - 0.0001f;
                 if (!(addgas >= MINSPEED))
@@ -399,7 +383,7 @@ public class CarController : MonoBehaviour
             }
         // EulerAngles takes radians, so ±0.06 is about 3.4° of nose pitch. Yaw and roll grow with
         // sideways speed.
-        wohinrotieren = Quaternion.EulerAngles(new Vector3(gaz, speed * lenkeinschlag * richtungl, speed * autofederneigung * richtungl));
+        wohinrotieren = Quaternion.EulerAngles(new Vector3(carrotiongotox, speed * lenkeinschlag * richtungl, speed * autofederneigung * richtungl));
         transform.rotation = Quaternion.Slerp(transform.rotation, wohinrotieren, 0.15f);
         // At default values this 0.35 threshold is stricter than the 0.28 check in startskid.
         if (!(speed <= 0.35f))
@@ -418,12 +402,10 @@ public class CarController : MonoBehaviour
         richtungl = richtung;
         // Steering reach grows with speed and is full from speedy ≈ 0.67. For example, at speedy
         // 0.3 the helper moves 0.4 · 0.45 = 0.18 per step.
-        float x = SteerHelper.transform.position.x + richtung * (lenkfaktor * Mathf.Clamp01(speedy * 1.5f));
-        Vector3 posxcu = SteerHelper.transform.position;
-        float cl;
-        posxcu.x = cl = x;
-        Vector3 cm;
-        SteerHelper.transform.position = cm = posxcu;
+        float helperX = SteerHelper.transform.position.x + richtung * (lenkfaktor * Mathf.Clamp01(speedy * 1.5f));
+        Vector3 helperPos = SteerHelper.transform.position;
+        helperPos.x = helperX;
+        SteerHelper.transform.position = helperPos;
     }
 
     public virtual void EngineSound()
@@ -436,15 +418,15 @@ public class CarController : MonoBehaviour
             {
                 break;
             }
-        float obenganga = 0;
-        float obengsooooo = 0;
+        float lowerGearSpeed = 0;
+        float upperGearSpeed = 0;
         if (gang == 0)
-            obenganga = 0;
-        else obenganga = gearRatio[gang - 1];
-        obengsooooo = gearRatio[gang];
+            lowerGearSpeed = 0;
+        else lowerGearSpeed = gearRatio[gang - 1];
+        upperGearSpeed = gearRatio[gang];
         // This is the position inside the current gear band. For example, (0.66 - 0.572) / (0.748
         // - 0.572) ≈ 0.5, which gives pitch 0.65·0.5 + 3·0.3 ≈ 1.23.
-        float pitchps = (speedy - obenganga) / (obengsooooo - obenganga);
+        float geschw = (speedy - lowerGearSpeed) / (upperGearSpeed - lowerGearSpeed);
         if (gang > letztergang)
         {
             // Volume drops only on upshifts, never on downshifts.
@@ -452,8 +434,6 @@ public class CarController : MonoBehaviour
             print("ss");
         }
         letztergang = gang;
-        float temppichgh;
-        temppichgh = default(float);
         if (!(GetComponent<AudioSource>().volume >= 1))
         {
             // While recovering from a shift, volume rises and pitch falls by 0.01 per step. The
@@ -463,7 +443,7 @@ public class CarController : MonoBehaviour
         }
         else
         {
-            GetComponent<AudioSource>().pitch = 0.65f * pitchps + (gang + 1) * PITCHFAKTOR;
+            GetComponent<AudioSource>().pitch = 0.65f * geschw + (gang + 1) * PITCHFAKTOR;
         }
     }
 }
