@@ -36,20 +36,20 @@ public class caraix : MonoBehaviour
 	{
 		sourceGO = GameObject.Find("audio2");
 		speed = UnityEngine.Random.Range(0, max - min);
-		float num = play.transform.position.z + (float)UnityEngine.Random.Range(60, yweite);
-		float z = (transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, num)).z;
+		float startZ = play.transform.position.z + UnityEngine.Random.Range(60, yweite);
+		transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, startZ);
 	}
 
 	public virtual void OnCollisionStay(Collision collision)
 	{
-		int num = 0;
+		int i = 0;
 		ContactPoint[] contacts = collision.contacts;
 		int length = contacts.Length;
-		while (num < length)
+		while (i < length)
 		{
-			float num2 = contacts[num].otherCollider.transform.parent.position.z + (float)UnityEngine.Random.Range(1, 100);
-			float z = (contacts[num].otherCollider.transform.parent.position = new Vector3(contacts[num].otherCollider.transform.parent.position.x, contacts[num].otherCollider.transform.parent.position.y, num2)).z;
-			num++;
+			float pushedZ = contacts[i].otherCollider.transform.parent.position.z + UnityEngine.Random.Range(1, 100);
+			contacts[i].otherCollider.transform.parent.position = new Vector3(contacts[i].otherCollider.transform.parent.position.x, contacts[i].otherCollider.transform.parent.position.y, pushedZ);
+			i++;
 		}
 	}
 
@@ -74,31 +74,31 @@ public class caraix : MonoBehaviour
 		}
 		else if (transform.parent.rotation.y == 0.0f)
 		{
-			float num = transform.parent.position.z + 0.023f * ((float)min + speed + (float)subwayextraspeed);
-			float z = (transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, num)).z;
+			float drivenZ = transform.parent.position.z + 0.023f * (min + speed + subwayextraspeed);
+			transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, drivenZ);
 		}
 		else
 		{
-			float num2 = transform.parent.position.z - 0.023f * ((float)min + speed + (float)subwayextraspeed);
-			float z2 = (transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, num2)).z;
+			float drivenZ = transform.parent.position.z - 0.023f * (min + speed + subwayextraspeed);
+			transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, drivenZ);
 		}
 	}
 
 	public virtual void nichtmehrsichtbar_neupos()
 	{
-		if (Vector3.Distance(transform.parent.position, play.transform.position) >= (float)yweite || transform.parent.position.z <= play.transform.position.z)
+		if (Vector3.Distance(transform.parent.position, play.transform.position) >= yweite || transform.parent.position.z <= play.transform.position.z)
 		{
 			speed = UnityEngine.Random.Range(0, max - min);
 			randomweite = UnityEngine.Random.Range(0, yweite);
 			if (transform.parent.position.z > play.transform.position.z)
 			{
-				float num = play.transform.position.z + 150.0f + (float)subwaymulti + (float)randomweite;
-				float z = (transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, num)).z;
+				float respawnZ = play.transform.position.z + 150.0f + subwaymulti + randomweite;
+				transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, respawnZ);
 			}
 			else if (transform.parent.position.z < play.transform.position.z - 40.0f)
 			{
-				float num2 = play.transform.position.z + 150.0f + (float)subwaymulti + (float)randomweite;
-				float z2 = (transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, num2)).z;
+				float respawnZ = play.transform.position.z + 150.0f + subwaymulti + randomweite;
+				transform.parent.position = new Vector3(transform.parent.position.x, transform.parent.position.y, respawnZ);
 			}
 		}
 	}

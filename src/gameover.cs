@@ -8,7 +8,7 @@ public class gameover : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num = (spiel.score = 0);
+		spiel.score = 0;
 	}
 
 	public virtual void Main()
