@@ -119,8 +119,7 @@ public class CarController : MonoBehaviour
     public virtual void Start()
     {
         Screen.fullScreen = true;
-        // -1 is SleepTimeout.NeverSleep.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         startposc = transform.position;
         // "l" is the +x side, matching bewegen(1).
         lclamp = transform.position.x + clamp;

@@ -90,8 +90,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 	}
 	public virtual void Start() {
 		UnityEngine.Screen.fullScreen = true;
-		// -1 keeps the screen from dimming during play.
-		UnityEngine.Screen.sleepTimeout = -1;
+		UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
 		this.startposc = this.transform.position;
 		this.lclamp = this.transform.position.x + this.clamp;
 		this.rclamp = this.transform.position.x - this.clamp;

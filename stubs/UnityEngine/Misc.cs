@@ -81,6 +81,11 @@ namespace UnityEngine
 		public static int height = 720;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Time
 	{
 		public static float time { get; internal set; }
