@@ -107,7 +107,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 			}
 			// The clone appears one unit ahead of the hit traffic car and acts as the wreck.
 			UnityEngine.Vector3 clonepos = new UnityEngine.Vector3(hit.collider.gameObject.transform.parent.Find("car").transform.position.x, hit.collider.gameObject.transform.parent.Find("car").transform.position.y, hit.collider.gameObject.transform.parent.Find("car").transform.position.z + 1);
-			clone = (UnityEngine.Transform) UnityEngine.Object.Instantiate(hit.collider.gameObject.transform.parent.Find("car"), clonepos, hit.collider.gameObject.transform.rotation);
+			clone = UnityEngine.Object.Instantiate(hit.collider.gameObject.transform.parent.Find("car"), clonepos, hit.collider.gameObject.transform.rotation);
 			// The parent jumps 500 units ahead, so the original traffic car is reused farther up
 			// the road while the clone stays behind.
 			float movedParentZ = hit.collider.gameObject.transform.parent.position.z + 500;
@@ -115,8 +115,8 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 			movedParentPos.z = movedParentZ;
 			hit.collider.gameObject.transform.parent.position = movedParentPos;
 			clone.GetComponent<UnityEngine.Collider> ().enabled = true;
-			((UnityEngine.Rigidbody) clone.GetComponent<UnityEngine.Rigidbody> ()).constraints = UnityEngine.RigidbodyConstraints.None;
-			((UnityEngine.Rigidbody) clone.GetComponent<UnityEngine.Rigidbody> ()).constraints = UnityEngine.RigidbodyConstraints.FreezeRotationX |
+			clone.GetComponent<UnityEngine.Rigidbody> ().constraints = UnityEngine.RigidbodyConstraints.None;
+			clone.GetComponent<UnityEngine.Rigidbody> ().constraints = UnityEngine.RigidbodyConstraints.FreezeRotationX |
 			UnityEngine.RigidbodyConstraints.FreezeRotationZ |
 			UnityEngine.RigidbodyConstraints.FreezePositionY;
 			// Wrecks are removed 15 s after the crash.
@@ -131,7 +131,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 				UnityEngine.ContactPoint c = contacts[contactIndex];
 				// With the default HIGHSPEED of 1.1, an explosion needs speedy above 0.44.
 				if (this.speedy > this.HIGHSPEED * 0.4f) {
-					UnityEngine.GameObject Ex = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.explosion1, c.point, UnityEngine.Quaternion.identity);
+					UnityEngine.GameObject Ex = UnityEngine.Object.Instantiate(this.explosion1, c.point, UnityEngine.Quaternion.identity);
 					UnityEngine.Object.Destroy(Ex, 3);
 					// crashtmr rises by deltaTime each frame, so damage lands at most about once
 					// per second. A high-speed hit removes the whole bar 0.5 s after the contact.
@@ -207,8 +207,8 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		// The top bound of 5 lets the gear search in EngineSound stop inside the array. speedy
 		// must stay below 5.
 		this.gearRatio[5] = 5;
-		this.ldown = (int) spiel.ldown;
-		this.rdown = (int) spiel.rdown;
+		this.ldown = spiel.ldown;
+		this.rdown = spiel.rdown;
 		// With HIGHSPEED 1.1, gearRatio[0] / 2 is 0.187, so the clamp gives a floor of 0.3.
 		this.MINSPEED = UnityEngine.Mathf.Clamp(this.gearRatio[0] / 2, 0.3f, 0.4f);
 
@@ -228,11 +228,11 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		return this.fps;
 	}
 	public virtual void floatingproblemz() {
-		float number = UnityEngine.Vector3.Distance(this.transform.position, UnityEngine.Vector3.zero);
+		float distance = UnityEngine.Vector3.Distance(this.transform.position, UnityEngine.Vector3.zero);
 		int range = 9200;
 		// The distance includes x and y. Everything listed in FLOATPROB moves back by 9200 in z
 		// only.
-		if (number > range) {
+		if (distance > range) {
 			int floatIndex = 0;
 			UnityEngine.Transform[] floatTargets = this.FLOATPROB;
 			for (int floatCount = floatTargets.Length; floatIndex < floatCount; ++floatIndex) {
@@ -303,10 +303,8 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		if (this.rdown == 1) {
 			this.bewegen(-1);
 		}
-		UnityEngine.Vector3 xposyzpos;
-		xposyzpos = new UnityEngine.Vector3(this.transform.position.x, 0, 0);
-		UnityEngine.Vector3 lastPosyzpos;
-		lastPosyzpos = new UnityEngine.Vector3(this.lastPosition.x, 0, 0);
+		UnityEngine.Vector3 xposyzpos = new UnityEngine.Vector3(this.transform.position.x, 0, 0);
+		UnityEngine.Vector3 lastPosyzpos = new UnityEngine.Vector3(this.lastPosition.x, 0, 0);
 		// speed is the sideways distance covered since the previous physics step.
 		this.speed = (xposyzpos - lastPosyzpos).magnitude;
 		UnityEngine.Vector3 carcurrentpos = new UnityEngine.Vector3(0, 0, this.transform.position.z);
@@ -338,8 +336,7 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 				if (this.addgas < this.HIGHSPEED) {
 					acceleration = this.BESCHLEUNIGUNG;
 				}
-				float gearFactor;
-				gearFactor = this.gearacceleration[this.gang];
+				float gearFactor = this.gearacceleration[this.gang];
 				this.addgas += acceleration * gearFactor;
 			}
 		}
@@ -359,12 +356,12 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 			if (this.bremslicht1) {
 				if (this.bremslicht1.brightness < 1) {
 					// 0.1 per step reaches full brightness in about 10 steps.
-					this.bremslicht1.brightness = (float) this.bremslicht1.brightness + 0.1f;
+					this.bremslicht1.brightness = this.bremslicht1.brightness + 0.1f;
 				}
 			}
 			if (this.bremslicht2) {
 				if (this.bremslicht2.brightness < 1) {
-					this.bremslicht2.brightness = (float) this.bremslicht2.brightness + 0.1f;
+					this.bremslicht2.brightness = this.bremslicht2.brightness + 0.1f;
 				}
 			}
 			if (speedy > this.HIGHSPEED * 0.4f) {
@@ -379,12 +376,12 @@ public class tracelenkung : UnityEngine.MonoBehaviour
 		} else {
 			if (this.bremslicht1) {
 				if (this.bremslicht1.brightness > 0) {
-					this.bremslicht1.brightness = (float) this.bremslicht1.brightness - 0.1f;
+					this.bremslicht1.brightness = this.bremslicht1.brightness - 0.1f;
 				}
 			}
 			if (this.bremslicht2) {
 				if (this.bremslicht2.brightness > 0) {
-					this.bremslicht2.brightness = (float) this.bremslicht2.brightness - 0.1f;
+					this.bremslicht2.brightness = this.bremslicht2.brightness - 0.1f;
 				}
 			}
 		}
