@@ -29,7 +29,7 @@ public class crosspromoicon : MonoBehaviour
 					yield break;
 				}
 				string responseText = request.text;
-				string[] parts = responseText.Split(";"[0]);
+				string[] parts = responseText.Split(';');
 				int pairCount = (parts.Length - 1) / 2;
 				int pickIndex = UnityEngine.Random.Range(0, pairCount);
 				PlayerPrefs.SetString("crosspromourlALTEVIA", parts[1 + pickIndex * 2]);
@@ -61,7 +61,7 @@ public class crosspromoicon : MonoBehaviour
 					yield return new WaitForSeconds(1f);
 					if (GameObject.Find("_tmp.crosspromoimgALTEVIA") != null)
 					{
-						if ((bool)((RawImage)GameObject.Find("_tmp.crosspromoimgALTEVIA").GetComponent(typeof(RawImage))).texture)
+						if (((RawImage)GameObject.Find("_tmp.crosspromoimgALTEVIA").GetComponent(typeof(RawImage))).texture)
 						{
 							attempt = retryLimit;
 							if (!((RawImage)transform.GetComponent(typeof(RawImage))).enabled)

@@ -1,5 +1,5 @@
-// The scenes that Unity would load, built in code from the game's scripts: the race (jobs 1-11 of
-// ../shared/DESIGN.md) and the menu (jobs 12-14); and the screen that the host prints after a run.
+// The scenes that Unity would load, built in code from the game's scripts: the race and the menu;
+// and the screen that the host prints after a run.
 // The tests build their scenes with these same builders.
 using System;
 using System.Collections.Generic;

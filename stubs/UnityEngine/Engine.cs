@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop (Unity cannot run here). A host builds a scene in code, then each
 // Step() is one 0.02 s frame: Awake and Main, Start, FixedUpdate, contacts, due invokes and
-// coroutines, Update, LateUpdate, OnGUI, and the destroys that are due, as ../shared/DESIGN.md says.
+// coroutines, Update, LateUpdate, OnGUI, and the destroys that are due.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 6: the older player-car controller, from "game debug".
+// The older player-car controller, from "game debug".
 public class carcontroller : spieltest
 {
 	// A value from the debug read-out, such as " addgas 0.41".

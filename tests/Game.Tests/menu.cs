@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 12-13: the menu camera, price tag, money, highscore and score reset.
+// The menu camera, price tag, money, highscore and score reset.
 public class menu : spieltest
 {
 	[Fact]
@@ -56,7 +56,7 @@ public class menu : spieltest
 	}
 }
 
-// Job 14: the cross-promotion icons against the promo-server stand-in.
+// The cross-promotion icons against the promo-server stand-in.
 public class crosspromo : spieltest, IDisposable
 {
 	readonly StringWriter ausgabe = new StringWriter();

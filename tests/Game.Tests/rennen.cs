@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-5: the player car with tracelenkung, driven through the touch buttons.
+// The player car with tracelenkung, driven through the touch buttons.
 public class rennen : spieltest
 {
 	static float health => finde<Scrollbar>("Canvas/HEALTH").size;

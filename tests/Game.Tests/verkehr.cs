@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 7: traffic cars driven by caraix ahead of the player.
+// Traffic cars driven by caraix ahead of the player.
 public class verkehrtest : spieltest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-11: the chosen car, the endless road, the tile grid and the skid marks.
+// The chosen car, the endless road, the tile grid and the skid marks.
 public class welt : spieltest
 {
 	[Fact]
