@@ -156,7 +156,7 @@ public class CarController : MonoBehaviour
             int i = 0;
             ContactPoint[] contacts = hit.contacts;
             for (int len = contacts.Length; i < len; i++)
-                if (!(speedy <= HIGHSPEED * 0.4f))
+                if (speedy > HIGHSPEED * 0.4f)
                 {
                     GameObject rauchobjekt = UnityEngine.Object.Instantiate(explosion1, contacts[i].point, Quaternion.identity);
                     UnityEngine.Object.Destroy(rauchobjekt, 3);
@@ -168,7 +168,7 @@ public class CarController : MonoBehaviour
         {
             carcollision = true;
             // Each physics step in contact with a wreck above 0.7 speed removes another 0.4.
-            if (!(speedy <= 0.7f))
+            if (speedy > 0.7f)
                 addgas -= 0.4f;
         }
         else
@@ -221,7 +221,7 @@ public class CarController : MonoBehaviour
         frameTimer += Time.deltaTime;
         // This averages over 0.25 s windows. Subtracting the window rather than zeroing it keeps
         // leftover time.
-        if (!(frameTimer <= 1 / updateRate))
+        if (frameTimer > 1 / updateRate)
         {
             this.fps = frameCount / frameTimer;
             frameCount = 0;
@@ -235,7 +235,7 @@ public class CarController : MonoBehaviour
         float distance = Vector3.Distance(transform.position, Vector3.zero);
         // This uses the full distance from the origin, not only z. Every FLOATPROB transform is
         // pulled back 9200 on z together, so their relative positions are kept.
-        if (!(distance <= 9200))
+        if (distance > 9200)
         {
             int i = 0;
             Transform[] floatTargets = FLOATPROB;
@@ -275,9 +275,9 @@ public class CarController : MonoBehaviour
         // Suppressed briefly after a world shift.
         if (t_extraskidfloatingprobstop)
             return;
-        if (!(speedy >= 0.6f))
+        if (speedy < 0.6f)
             return;
-        if (!(speed >= lenkfaktor * 0.7f))
+        if (speed < lenkfaktor * 0.7f)
             return;
         skidsound.GetComponent<AudioSource>().volume = 1;
         if (seite == 1)
@@ -301,10 +301,10 @@ public class CarController : MonoBehaviour
         floatingproblemz();
         EngineSound();
         if (ldown == 1)
-            if (!(transform.position.x >= lclamp))
+            if (transform.position.x < lclamp)
                 bewegen(1);
         if (rdown == 1)
-            if (!(transform.position.x <= rclamp))
+            if (transform.position.x > rclamp)
                 bewegen(-1);
         Vector3 xposyzpos = new Vector3(transform.position.x, 0, 0);
         Vector3 lastPosyzpos = new Vector3(lastPosition.x, 0, 0);
@@ -318,7 +318,7 @@ public class CarController : MonoBehaviour
         float Letztenframeanderi = (carcurrentpos.z - lastcarcurrentpos.z) / Time.deltaTime * 0.02f;
         // Only a forward step updates speedy. A backward step, such as a shift back by 9200, or
         // standing still leaves the previous value.
-        if (!(Letztenframeanderi <= 0))
+        if (Letztenframeanderi > 0)
             this.speedy = Letztenframeanderi;
         lastPosition = transform.position;
         float drivenZ = transform.position.z + addgas;
@@ -337,12 +337,12 @@ public class CarController : MonoBehaviour
             // Throttle is ignored until engine volume is back above 0.99. Each upshift drops
             // volume to 0.7 in EngineSound, so acceleration pauses for about 30 physics steps
             // after every gear change.
-            if (!(GetComponent<AudioSource>().volume <= 0.99f))
+            if (GetComponent<AudioSource>().volume > 0.99f)
             {
-                if (!(STOP_SPEED_DROSSEL <= speedy))
+                if (STOP_SPEED_DROSSEL > speedy)
                 {
                     carrotiongotox = gasbremscarrotation * -1;
-                    if (!(addgas >= HIGHSPEED))
+                    if (addgas < HIGHSPEED)
                         acceleration = BESCHLEUNIGUNG;
                     float gearFactor = gearacceleration[gang];
                     addgas = addgas + acceleration * gearFactor;
@@ -350,11 +350,11 @@ public class CarController : MonoBehaviour
             }
         }
         if (spiel.brdown == 1)
-            if (!(addgas <= MINSPEED))
+            if (addgas > MINSPEED)
             {
                 carrotiongotox = gasbremscarrotation;
                 addgas = addgas - BREMSE;
-                if (!(speedy <= HIGHSPEED * 0.4f))
+                if (speedy > HIGHSPEED * 0.4f)
                 {
                     UnityEngine.Object.Instantiate(rauch, reifenvl.transform.position, Quaternion.identity);
                     UnityEngine.Object.Instantiate(rauch, reifenvr.transform.position, Quaternion.identity);
@@ -375,9 +375,9 @@ public class CarController : MonoBehaviour
             if (spiel.gasdown == 0)
             {
                 carrotiongotox = 0;
-                if (!(addgas <= MINSPEED))
+                if (addgas > MINSPEED)
                     addgas = addgas - 0.0001f;
-                if (!(addgas >= MINSPEED))
+                if (addgas < MINSPEED)
                     addgas = MINSPEED;
             }
         // EulerAngles takes radians, so ±0.06 is about 3.4° of nose pitch. Yaw and roll grow with
@@ -385,7 +385,7 @@ public class CarController : MonoBehaviour
         wohinrotieren = Quaternion.EulerAngles(new Vector3(carrotiongotox, speed * lenkeinschlag * richtungl, speed * autofederneigung * richtungl));
         transform.rotation = Quaternion.Slerp(transform.rotation, wohinrotieren, 0.15f);
         // At default values this 0.35 threshold is stricter than the 0.28 check in startskid.
-        if (!(speed <= 0.35f))
+        if (speed > 0.35f)
         {
             if (richtungl > 0)
                 startskid(1);
@@ -413,7 +413,7 @@ public class CarController : MonoBehaviour
         // gang becomes the first gear whose ratio is above speedy. For example, with HIGHSPEED 1.1
         // and speedy 0.66, gang is 2 (threshold 0.748).
         for (; gang < gearRatio.Length; gang++)
-            if (!(gearRatio[gang] <= speedy))
+            if (gearRatio[gang] > speedy)
             {
                 break;
             }
@@ -433,7 +433,7 @@ public class CarController : MonoBehaviour
             print("ss");
         }
         letztergang = gang;
-        if (!(GetComponent<AudioSource>().volume >= 1))
+        if (GetComponent<AudioSource>().volume < 1)
         {
             // While recovering from a shift, volume rises and pitch falls by 0.01 per step. The
             // rev-based pitch only takes over at full volume.

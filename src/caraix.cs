@@ -56,7 +56,7 @@ public class caraix : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		raycastsparen = false;
-		if (!(Vector3.Distance(transform.parent.position, play.transform.position) >= 9999.0f))
+		if (Vector3.Distance(transform.parent.position, play.transform.position) < 9999.0f)
 		{
 			RaycastHit hitInfo = default(RaycastHit);
 			Vector3 direction = transform.TransformDirection(Vector3.forward);
